@@ -1,0 +1,58 @@
+using Assets.SimpleAndroidNotifications;
+using System.Collections;
+using UnityEngine;
+
+public class UniLocalNotificationSample : MonoBehaviour
+{
+    public static UniLocalNotificationSample instance { get; set; }
+
+    private void Awake()
+    {
+        instance = this;
+        print("loacl notifiactions==========>");
+        // Cancels every pending notification, including daily reward reminders, before
+        // rescheduling.
+        NotificationManager.CancelAll();
+        StartCoroutine(ScheduleNormal());
+    }
+    /// <summary>
+    /// Schedules 100 reminders, one every 3 days (259200 s). The last fires after 300 days.
+    /// </summary>
+    IEnumerator ScheduleNormal()
+    {
+        int timeDelay = 0;
+        for (int i = 1; i <= 100; i++)
+        {
+            timeDelay += 259200;
+            NotificationManager.SendWithAppIcon(
+              System.TimeSpan.FromSeconds(timeDelay),
+              " " + Application.productName,
+              "It's been so long since you have played " + Application.productName + " Tap here to play now ",
+              new Color(0, 0.6f, 1),
+              NotificationIcon.Event
+            );
+            // Schedules one notification per frame.
+            yield return new WaitForEndOfFrame();
+        }
+    }
+    /// <summary>
+    /// Schedules 100 reminders, one every day (86400 s), covering 100 days.
+    /// </summary>
+    public IEnumerator ScheduleDailyReward()
+    {
+        print("=================>  daily reward");
+        int timeDelay = 0;
+        for (int i = 1; i <= 100; i++)
+        {
+            timeDelay += 86400;
+            NotificationManager.SendWithAppIcon(
+              System.TimeSpan.FromSeconds(timeDelay),
+              " " + Application.productName,
+               "Daily Rewared is filled " + Application.productName + " Tap here to play now ",
+              new Color(0, 0.6f, 1),
+              NotificationIcon.Event
+            );
+            yield return new WaitForEndOfFrame();
+        }
+    }
+}
