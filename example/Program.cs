@@ -26,8 +26,7 @@ static void Act(string[] w)
     switch (w[0])
     {
         case "tap":
-            var target = Named(w[1]);
-            var script = target.GetComponents<MonoBehaviour>().FirstOrDefault(b => b.GetType().GetMethod(w[2]) != null)
+            var script = Named(w[1]).GetComponents<MonoBehaviour>().FirstOrDefault(b => b.GetType().GetMethod(w[2]) != null)
                 ?? throw new ArgumentException("no method " + w[2]);
             object[] args = w.Length < 4 ? null : new[] { int.TryParse(w[3], out int n) ? n : (object)Named(w[3]) };
             script.GetType().GetMethod(w[2]).Invoke(script, args);

@@ -118,8 +118,9 @@ public static class Scenes
         gift.Gift_CardPlay = Make("GiftCard", gift.gameObject);
         gift.Gift_CardPlay.AddComponent<Animator>();
 
-        Make("MyLogo").AddComponent<SpriteRenderer>();
-        GameObject.Find("MyLogo").AddComponent<MyLogoChangeScript>().enabled = false;
+        var logo = Make("MyLogo");
+        logo.AddComponent<SpriteRenderer>();
+        logo.AddComponent<MyLogoChangeScript>().enabled = false;
         Make("Helicopter").AddComponent<Animator>();
         Make("Main Camera");
         m.Music = Make("Music");

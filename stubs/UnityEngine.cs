@@ -78,7 +78,7 @@ namespace UnityEngine
         /// <summary>Sends a message, such as OnApplicationPause, to every script of an object.</summary>
         public static void Send(GameObject target, string message, params object[] args)
         {
-            foreach (var b in target.components.OfType<MonoBehaviour>().ToList()) b.Call(message, args);
+            foreach (var b in target.GetComponents<MonoBehaviour>()) b.Call(message, args);
         }
     }
 
@@ -86,14 +86,10 @@ namespace UnityEngine
     {
         public string name;
 
-        public static void Destroy(Object o)
+        public static void Destroy(GameObject o)
         {
-            if (o is GameObject g)
-            {
-                foreach (var child in g.transform.children.ToList()) Destroy(child.gameObject);
-                Engine.Objects.Remove(g);
-            }
-            else if (o is Component c) c.gameObject.components.Remove(c);
+            foreach (var child in o.transform.children.ToList()) Destroy(child.gameObject);
+            Engine.Objects.Remove(o);
         }
 
         public static T FindObjectOfType<T>() where T : Object =>
