@@ -35,8 +35,11 @@ public class UniLocalNotificationSample : MonoBehaviour
             yield return new WaitForEndOfFrame();
         }
     }
+    // The id of each day's reward reminder, so scheduling again replaces it.
+    private readonly int[] dailyRewardIds = new int[101];
     /// <summary>
-    /// Schedules 100 reminders, one every day (86400 s), covering 100 days.
+    /// Schedules 100 reminders, one every day (86400 s), covering 100 days, in place of those
+    /// scheduled before.
     /// </summary>
     public IEnumerator ScheduleDailyReward()
     {
@@ -45,7 +48,8 @@ public class UniLocalNotificationSample : MonoBehaviour
         for (int i = 1; i <= 100; i++)
         {
             timeDelay += 86400;
-            NotificationManager.SendWithAppIcon(
+            NotificationManager.Cancel(dailyRewardIds[i]);
+            dailyRewardIds[i] = NotificationManager.SendWithAppIcon(
               System.TimeSpan.FromSeconds(timeDelay),
               " " + Application.productName,
                "Daily Rewared is filled " + Application.productName + " Tap here to play now ",

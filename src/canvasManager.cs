@@ -40,8 +40,8 @@ public class CanvasManager : MonoBehaviour
         instance = this;
 
 
-        // The continuation may run off the main thread, so only PlayerPrefs and logging happen
-        // inside it; the result is kept as "FireBase_Avail" (1 or 0).
+        // The continuation runs on the main thread, where PlayerPrefs may be called; the result is
+        // kept as "FireBase_Avail" (1 or 0).
         Firebase.FirebaseApp.CheckAndFixDependenciesAsync().ContinueWith(task =>
         {
             var dependencyStatus = task.Result;
@@ -58,7 +58,7 @@ public class CanvasManager : MonoBehaviour
                   "Could not resolve all Firebase dependencies: {0}", dependencyStatus));
                 // Firebase Unity SDK is not safe to use here.
             }
-        });
+        }, System.Threading.Tasks.TaskScheduler.FromCurrentSynchronizationContext());
 
 
         if (Application.loadedLevelName == "map")

@@ -1,4 +1,5 @@
-// Stand-in for the device's local notifications: each one is kept with its due time and printed.
+// Stand-in for the device's local notifications: each one is kept with its id and due time, and
+// printed.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -9,13 +10,17 @@ namespace Assets.SimpleAndroidNotifications
 
     public static class NotificationManager
     {
-        public static readonly List<(DateTime due, string title, string message)> Pending = new List<(DateTime, string, string)>();
+        public static readonly List<(int id, DateTime due, string title, string message)> Pending = new List<(int, DateTime, string, string)>();
+        static int lastId;
 
-        public static void SendWithAppIcon(TimeSpan delay, string title, string message, Color smallIconColor, NotificationIcon smallIcon)
+        public static int SendWithAppIcon(TimeSpan delay, string title, string message, Color smallIconColor, NotificationIcon smallIcon)
         {
-            Pending.Add((DateTime.Now + delay, title, message));
+            Pending.Add((++lastId, DateTime.Now + delay, title, message));
             Engine.Say($"notification in {delay.TotalDays} days:{title}: {message}");
+            return lastId;
         }
+
+        public static void Cancel(int id) => Pending.RemoveAll(n => n.id == id);
 
         public static void CancelAll() => Pending.Clear();
     }

@@ -18,6 +18,16 @@ namespace UnityEngine
         internal static bool EndOfFrame, Loading;
         internal static KeyCode? Pressed;
         public static bool Quit;
+        internal static int MainThread;
+        static readonly MainThreadContext Context = new MainThreadContext();
+
+        /// <summary>Unity's main-thread context: what is posted to it runs in the next frame.</summary>
+        sealed class MainThreadContext : System.Threading.SynchronizationContext
+        {
+            internal readonly System.Collections.Concurrent.ConcurrentQueue<(System.Threading.SendOrPostCallback, object)> Posted =
+                new System.Collections.Concurrent.ConcurrentQueue<(System.Threading.SendOrPostCallback, object)>();
+            public override void Post(System.Threading.SendOrPostCallback d, object state) => Posted.Enqueue((d, state));
+        }
 
         public static void Say(string line)
         {
@@ -30,6 +40,8 @@ namespace UnityEngine
             Objects.Clear();
             Routines.Clear();
             Application.loadedLevelName = scene;
+            MainThread = Environment.CurrentManagedThreadId;
+            System.Threading.SynchronizationContext.SetSynchronizationContext(Context);
             Loading = true;
             try { build(); } finally { Loading = false; }
         }
@@ -47,6 +59,7 @@ namespace UnityEngine
                 if (b.Call("Start") is IEnumerator e) b.StartCoroutine(e);
             }
             foreach (var b in Live().Where(b => b.enabled)) b.Call("Update");
+            for (int n = Context.Posted.Count; n > 0 && Context.Posted.TryDequeue(out var p); n--) p.Item1(p.Item2);
             Resume();
             EndOfFrame = true;
             Resume();
@@ -360,10 +373,14 @@ namespace UnityEngine
 
     public static class PlayerPrefs
     {
-        static readonly System.Collections.Concurrent.ConcurrentDictionary<string, int> ints = new System.Collections.Concurrent.ConcurrentDictionary<string, int>();
-        public static int GetInt(string key, int defaultValue = 0) => ints.TryGetValue(key, out var v) ? v : defaultValue;
-        public static void SetInt(string key, int value) => ints[key] = value;
-        public static void DeleteAll() => ints.Clear();
+        static readonly Dictionary<string, int> ints = new Dictionary<string, int>();
+        public static int GetInt(string key, int defaultValue = 0) => OnMainThread().TryGetValue(key, out var v) ? v : defaultValue;
+        public static void SetInt(string key, int value) => OnMainThread()[key] = value;
+        public static void DeleteAll() => OnMainThread().Clear();
+
+        static Dictionary<string, int> OnMainThread() =>
+            Environment.CurrentManagedThreadId == Engine.MainThread ? ints
+            : throw new UnityException("PlayerPrefs can only be called from the main thread.");
     }
 
     public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
@@ -388,6 +405,11 @@ namespace UnityEngine
     public static class Input
     {
         public static bool GetKeyDown(KeyCode key) => Engine.Pressed == key;
+    }
+
+    public class UnityException : Exception
+    {
+        public UnityException(string message) : base(message) { }
     }
 
     public static class Debug

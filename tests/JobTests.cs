@@ -28,10 +28,10 @@ public class JobTests : Play
     {
         Firebase.FirebaseApp.Answer = Firebase.DependencyStatus.UnavailableOther;
         Open("menu");
-        Assert.True(SpinWait.SpinUntil(() => PlayerPrefs.GetInt("FireBase_Avail", -1) == 0, 5000));
+        Assert.True(SpinWait.SpinUntil(() => { Engine.Frame(); return PlayerPrefs.GetInt("FireBase_Avail", -1) == 0; }, 5000));
         Firebase.FirebaseApp.Answer = Firebase.DependencyStatus.Available;
         Open("map");
-        Assert.True(SpinWait.SpinUntil(() => PlayerPrefs.GetInt("FireBase_Avail", -1) == 1, 5000));
+        Assert.True(SpinWait.SpinUntil(() => { Engine.Frame(); return PlayerPrefs.GetInt("FireBase_Avail", -1) == 1; }, 5000));
     }
 
     [Fact]
@@ -182,7 +182,6 @@ public class JobTests : Play
     {
         var wheel = Wheel("10 coin");
         Engine.Run(2);
-        NotificationManager.Pending.Clear();
         wheel.clickFreeSprial();
         Assert.True(Obj("GemLabel").activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("SpinUsed"));
@@ -191,7 +190,7 @@ public class JobTests : Play
         Assert.Equal(0f, wheel.transform.eulerAngles.z);
         Assert.Equal(10, InitScript.Gems);
         Assert.True(Obj("GotReward").activeSelf && Saw("SoundBase sounds applause"));
-        Assert.Equal(100, NotificationManager.Pending.Count);
+        Assert.Equal(100, NotificationManager.Pending.Count(n => n.message.StartsWith("Daily")));
     }
 
     [Fact]

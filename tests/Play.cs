@@ -11,6 +11,7 @@ public abstract class Play
 {
     protected Play()
     {
+        Engine.Load("", () => { });
         PlayerPrefs.DeleteAll();
         lock (Engine.Said) Engine.Said.Clear();
         Engine.Quit = false;
@@ -29,7 +30,7 @@ public abstract class Play
 
     protected static GameObject Obj(string name) => Engine.Objects.Single(o => o.name == name);
 
-    /// <summary>The screen so far; Firebase's continuation may add to it from another thread.</summary>
+    /// <summary>The screen so far.</summary>
     protected static string[] Lines()
     {
         lock (Engine.Said) return Engine.Said.ToArray();
