@@ -3,9 +3,11 @@
 // The console is the screen: each thing a player would see or hear is one line.
 using System;
 using System.Collections;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 
 namespace UnityEngine
 {
@@ -22,11 +24,10 @@ namespace UnityEngine
         static readonly MainThreadContext Context = new MainThreadContext();
 
         /// <summary>Unity's main-thread context: what is posted to it runs in the next frame.</summary>
-        sealed class MainThreadContext : System.Threading.SynchronizationContext
+        sealed class MainThreadContext : SynchronizationContext
         {
-            internal readonly System.Collections.Concurrent.ConcurrentQueue<(System.Threading.SendOrPostCallback, object)> Posted =
-                new System.Collections.Concurrent.ConcurrentQueue<(System.Threading.SendOrPostCallback, object)>();
-            public override void Post(System.Threading.SendOrPostCallback d, object state) => Posted.Enqueue((d, state));
+            internal readonly ConcurrentQueue<(SendOrPostCallback, object)> Posted = new ConcurrentQueue<(SendOrPostCallback, object)>();
+            public override void Post(SendOrPostCallback d, object state) => Posted.Enqueue((d, state));
         }
 
         public static void Say(string line)
@@ -41,7 +42,7 @@ namespace UnityEngine
             Routines.Clear();
             Application.loadedLevelName = scene;
             MainThread = Environment.CurrentManagedThreadId;
-            System.Threading.SynchronizationContext.SetSynchronizationContext(Context);
+            SynchronizationContext.SetSynchronizationContext(Context);
             Loading = true;
             try { build(); } finally { Loading = false; }
         }
