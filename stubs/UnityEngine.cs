@@ -32,7 +32,8 @@ namespace UnityEngine
 
         public static void Say(string line)
         {
-            lock (Said) { Said.Add(line); Console.WriteLine(line); }
+            Said.Add(line);
+            Console.WriteLine(line);
         }
 
         /// <summary>Destroys the scene before, then builds the named one; statics stay.</summary>

@@ -149,7 +149,7 @@ public class JobTests : Play
         Engine.Run(0.2f);
         var label = Obj("EmojiLabel3").GetComponent<Text>();
         Assert.Equal((14, 1f, -40f), (label.fontSize, label.color.g, label.GetComponent<RectTransform>().anchoredPosition.y));
-        lock (Engine.Said) Engine.Said.Clear();
+        Engine.Said.Clear();
         canvas.Rate_emoj(6);
         Assert.Equal("emoji6", emoji.GetComponent<Image>().sprite.name);
         Assert.Equal((13, 178 / 255f, -32f), (label.fontSize, label.color.g, label.GetComponent<RectTransform>().anchoredPosition.y));

@@ -13,7 +13,7 @@ public abstract class Play
     {
         Engine.Load("", () => { });
         PlayerPrefs.DeleteAll();
-        lock (Engine.Said) Engine.Said.Clear();
+        Engine.Said.Clear();
         Engine.Quit = false;
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         Firebase.FirebaseApp.Answer = Firebase.DependencyStatus.Available;
@@ -33,7 +33,7 @@ public abstract class Play
     /// <summary>The screen so far.</summary>
     protected static string[] Lines()
     {
-        lock (Engine.Said) return Engine.Said.ToArray();
+        return Engine.Said.ToArray();
     }
 
     protected static bool Saw(string line) => Lines().Contains(line);

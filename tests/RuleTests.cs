@@ -130,7 +130,7 @@ public class RuleTests : Play
     {
         Open("map");
         PlayerPrefs.SetInt("sound", 0);
-        lock (Engine.Said) Engine.Said.Clear();
+        Engine.Said.Clear();
         Scenes.Load("map");
         Assert.True(Obj("MyLogo").GetComponent<MyLogoChangeScript>().enabled);
         Assert.Same(Obj("Main Camera").transform, Obj("Helicopter").transform.parent);
