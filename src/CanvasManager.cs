@@ -27,13 +27,7 @@ public class CanvasManager : MonoBehaviour
     /// Set in Start, so it stays null until a CanvasManager has started and points at the most
     /// recently started one.
     /// </summary>
-    private static CanvasManager instance_ = null;
-
-    public static CanvasManager instance
-    {
-        get { return CanvasManager.instance_; }
-        set { CanvasManager.instance_ = value; }
-    }
+    public static CanvasManager instance { get; set; }
     void Start()
     {
 
