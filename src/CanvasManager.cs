@@ -456,7 +456,7 @@ public class CanvasManager : MonoBehaviour
 	public void Rate_emoj(int index)
 	{
 		// Stopped by name so that a quick second tap does not run two animations at once.
-		StopCoroutine ("Rate_emoj_1");
+		StopCoroutine ("Main_emoji_anim");
 		StopCoroutine ("emoji_text_anim");
 
 		emoj_index = index;
@@ -480,7 +480,7 @@ public class CanvasManager : MonoBehaviour
 		{
 			Main_emoji.GetComponent<Image> ().sprite = emoji_list [emoj_index - 2];
 
-			StartCoroutine ("Rate_emoj_1");
+			StartCoroutine ("Main_emoji_anim");
 		}
 
 		// Reset every label to grey, size 13, y = -32, then restyle the selected one below.
@@ -497,7 +497,7 @@ public class CanvasManager : MonoBehaviour
 		emoj.transform.GetChild (0).GetComponent<Text> ().color = new Color32 (255, 255, 255, 255);
 	}
 
-	private IEnumerator Rate_emoj_1()
+	private IEnumerator Main_emoji_anim()
 	{
 		// MoveTowards moves at most 30 units per step and lands exactly on the target, so the x
 		// comparison does end the loop.
@@ -532,9 +532,9 @@ public class CanvasManager : MonoBehaviour
 	public void MoreGames()
 	{
 		SoundBase.Instance.GetComponent<AudioSource>().PlayOneShot(SoundBase.Instance.click);
-		  StartCoroutine(openInterstial());
+		  StartCoroutine(ReDirectDeveloperLink());
 	}
-	public IEnumerator openInterstial()
+	public IEnumerator ReDirectDeveloperLink()
 	{
 		yield return new WaitForSeconds(0.5f);
 		Application.OpenURL("https://play.google.com/store/apps/developer?id=Brisavio+Game+Studios");

@@ -36,7 +36,7 @@ public class GifticonScript : MonoBehaviour
         Gift_CardPlay.GetComponent<Animator>().Play("GiftPopUpAnim");
     }
 
-    private IEnumerator GiftCard_AnimPlay1()
+    private IEnumerator GiftCard_ShowAd()
     {
         // The 0.5 s wait lets "GiftIconDestroyAnim" play first; after that polling starts again
         // for the next ad.
@@ -54,7 +54,7 @@ public class GifticonScript : MonoBehaviour
         // Started and stopped by name, since StopCoroutine(string) only affects coroutines that
         // were started with a string.
         StopCoroutine("GiftCard_Animplay");
-        StartCoroutine("GiftCard_AnimPlay1");
+        StartCoroutine("GiftCard_ShowAd");
         Gift_CardPlay.GetComponent<Animator>().Play("GiftIconDestroyAnim");
     }
 }
