@@ -9,7 +9,7 @@ public class RewardGettingTimer : MonoBehaviour
 {
     public DateTime endtime;
 
-    public void StarTimer()
+    public void StartTimer()
     {
         StartCoroutine(WaitForFreeSpin());
     }

@@ -88,7 +88,7 @@ public class SpinWheel : MonoBehaviour
             if (PlayerPrefs.GetInt("SpinUsed") == 0)
             {
                 PlayerPrefs.SetInt("SpinUsed", 1);
-                FindObjectOfType<RewardGettingTimer>().StarTimer();
+                FindObjectOfType<RewardGettingTimer>().StartTimer();
                 PlayerPrefs.SetInt("Starting_Year", FindObjectOfType<RewardGettingTimer>().endtime.Year);
                 PlayerPrefs.SetInt("Starting_Month", FindObjectOfType<RewardGettingTimer>().endtime.Month);
                 PlayerPrefs.SetInt("Starting_Day", FindObjectOfType<RewardGettingTimer>().endtime.Day);
