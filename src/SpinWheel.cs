@@ -59,8 +59,6 @@ public class SpinWheel : MonoBehaviour
                 // This index also picks from Prizes, so Prizes needs at least as many entries as
                 // prize.
                 itemNumber = UnityEngine.Random.Range(0, prize.Count);
-                // With 2 double turns, slot 3 and 45 degrees per slot, the target is 1440 + 135 =
-                // 1575 degrees.
                 float maxAngle = 720 * randomTime + (itemNumber * anglePerItem);
                 StartCoroutine(SpinTheWheel(5 * randomTime, maxAngle));
                 SpinText.transform.GetChild(0).gameObject.SetActive(false);
